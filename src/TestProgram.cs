@@ -18,6 +18,8 @@ namespace Dorbevio.API.Utilities.Utility
 
             Guid db_to_guid = new Guid(guid_in_byte_DbForamt);
 
+            Console.WriteLine(hex);
+            Console.WriteLine(db_to_guid);
             Console.ReadLine();
         }
     }
