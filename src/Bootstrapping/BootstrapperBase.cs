@@ -205,7 +205,16 @@ namespace Dorbevio.API.Utilities.Utility.Bootstrapping
 
             if (serviceHost != null)
             {
-                serviceHost.Close();
+                // Close throws on a faulted host, so a faulted one is aborted instead.
+                if (serviceHost.State == CommunicationState.Faulted)
+                {
+                    serviceHost.Abort();
+                }
+                else
+                {
+                    serviceHost.Close();
+                }
+
                 // This clears only the local parameter; the caller's reference still points to the
                 // closed host.
                 serviceHost = null;
