@@ -173,13 +173,14 @@ namespace Dorbevio.API.Utilities.Utility.Serializer
             try
             {
                 // FileMode.Create truncates an existing file.
-                FileStream writer = new FileStream(fileInfo.FullName, FileMode.Create);
-                // Uses typeof(T) rather than the runtime type, so derived instances need known
-                // types on the contract.
-                DataContractSerializer ser = new DataContractSerializer(typeof(T));
+                using (FileStream writer = new FileStream(fileInfo.FullName, FileMode.Create))
+                {
+                    // Uses typeof(T) rather than the runtime type, so derived instances need known
+                    // types on the contract.
+                    DataContractSerializer ser = new DataContractSerializer(typeof(T));
 
-                ser.WriteObject(writer, obj);
-                writer.Close();
+                    ser.WriteObject(writer, obj);
+                }
 
                 return fileInfo;
             }
