@@ -165,8 +165,8 @@ namespace Dorbevio.API.Utilities.Utility.WCF
 
             uriBuilder.Host = destinationDnsHostName;
             uriBuilder.Port = uri.Port;
-            // Path takes PathAndQuery, so a query string is kept in the path text.
-            uriBuilder.Path = uri.PathAndQuery;
+            uriBuilder.Path = uri.AbsolutePath;
+            uriBuilder.Query = uri.Query.TrimStart('?');
             uriBuilder.Scheme = uri.Scheme;
 
             return uriBuilder.Uri;

@@ -167,7 +167,8 @@ namespace Dorbevio.API.Utilities.Utility.WCF
 
             uriBuilder.Host = destinationDnsHostName;
             uriBuilder.Port = uri.Port;
-            uriBuilder.Path = uri.PathAndQuery;
+            uriBuilder.Path = uri.AbsolutePath;
+            uriBuilder.Query = uri.Query.TrimStart('?');
             uriBuilder.Scheme = uri.Scheme;
 
             return uriBuilder.Uri;
