@@ -72,18 +72,31 @@ namespace Dorbevio.API.Utilities.Utility.WCF
         {
             Logger.WriteInfo(MethodBase.GetCurrentMethod().Name);
             var service = default(T);
+            ChannelFactory<T> channelFactory = null;
 
             try
             {
                 Logger.WriteInfo("Opening channel to " + serviceName);
-                var channelFactory = new ChannelFactory<T>(serviceName);
+                channelFactory = new ChannelFactory<T>(serviceName);
                 service = channelFactory.CreateChannel();
+                // The factory is released with its channel, whether that is closed or aborted.
+                ((ICommunicationObject) service).Closed += (sender, args) => channelFactory.Abort();
                 ((ICommunicationObject) service).Open(TimeSpan.FromMilliseconds(3000));
                 Logger.WriteInfo("Channel successfully opened");
             }
             catch (Exception ex)
             {
                 Logger.WriteErrorException(ex, string.Empty);
+                if (service != null)
+                {
+                    ((ICommunicationObject) service).Abort();
+                }
+
+                if (channelFactory != null)
+                {
+                    channelFactory.Abort();
+                }
+
                 throw ;
             }
 
@@ -97,20 +110,33 @@ namespace Dorbevio.API.Utilities.Utility.WCF
         {
             Logger.WriteInfo(MethodBase.GetCurrentMethod().Name);
             var service = default(T);
+            DuplexChannelFactory<T> channelFactory = null;
 
             try
             {
                 Logger.WriteInfo("Opening channel to " + serviceName);
                 // Calls from the service back to the client are dispatched to duplexCallback
                 // through this InstanceContext.
-                var channelFactory = new DuplexChannelFactory<T>(new InstanceContext(duplexCallback), serviceName);
+                channelFactory = new DuplexChannelFactory<T>(new InstanceContext(duplexCallback), serviceName);
                 service = channelFactory.CreateChannel();
+                // The factory is released with its channel, whether that is closed or aborted.
+                ((ICommunicationObject) service).Closed += (sender, args) => channelFactory.Abort();
                 ((ICommunicationObject) service).Open(TimeSpan.FromMilliseconds(3000));
                 Logger.WriteInfo("Channel successfully opened");
             }
             catch (Exception ex)
             {
                 Logger.WriteErrorException(ex, string.Empty);
+                if (service != null)
+                {
+                    ((ICommunicationObject) service).Abort();
+                }
+
+                if (channelFactory != null)
+                {
+                    channelFactory.Abort();
+                }
+
                 throw;
             }
 
@@ -124,11 +150,12 @@ namespace Dorbevio.API.Utilities.Utility.WCF
         {
             Logger.WriteInfo(MethodBase.GetCurrentMethod().Name);
             var service = default(T);
+            ChannelFactory<T> channelFactory = null;
 
             try
             {
                 Logger.WriteInfo("Creating channel of type " + typeof (T) + " to host " + hostName);
-                var channelFactory = new ChannelFactory<T>(serviceName);
+                channelFactory = new ChannelFactory<T>(serviceName);
 
                 string address;
 
@@ -156,12 +183,24 @@ namespace Dorbevio.API.Utilities.Utility.WCF
                 // factory's endpoint address at that point.
                 channelFactory.Endpoint.Address = new EndpointAddress(address);
                 service = channelFactory.CreateChannel();
+                // The factory is released with its channel, whether that is closed or aborted.
+                ((ICommunicationObject) service).Closed += (sender, args) => channelFactory.Abort();
                 ((ICommunicationObject)service).Open(TimeSpan.FromMilliseconds(3000));
                 Logger.WriteInfo("Channel successfully opened");
             }
             catch (Exception ex)
             {
                 Logger.WriteErrorException(ex, string.Empty);
+                if (service != null)
+                {
+                    ((ICommunicationObject) service).Abort();
+                }
+
+                if (channelFactory != null)
+                {
+                    channelFactory.Abort();
+                }
+
                 throw;
             }
 
