@@ -21,27 +21,27 @@ namespace Dorbevio.API.Utilities.Utility.WCF
             //For each service call, an instance of the ChannelFactory class must be created and opened,
             // using the CreateChannel method to create the WCF channel and the Close method to close it.
 
-            DuplexChannelFactory<T> channel = new DuplexChannelFactory<T>(new InstanceContext(duplexCallbackInstance), "*");
+            DuplexChannelFactory<T> channelFactory = new DuplexChannelFactory<T>(new InstanceContext(duplexCallbackInstance), "*");
             // "*" picks the single client endpoint in configuration for the contract; several
             // matching endpoints make the constructor throw.
             try
             {
                 // use service
-                T Client = channel.CreateChannel();
+                T Client = channelFactory.CreateChannel();
                 return work(Client);
             }
             catch
             {
-                // Abort drops the channel without a graceful close after a failure. The finally
-                // block then calls Close on the aborted factory.
-                channel.Abort();
+                // Abort drops the factory and its channel without a graceful close after a failure.
+                // The finally block then calls Close on the aborted factory.
+                channelFactory.Abort();
 
                 // Rethrow
                 throw;
             }
             finally
             {
-                channel.Close();
+                channelFactory.Close();
             }
         }
 
@@ -61,28 +61,28 @@ namespace Dorbevio.API.Utilities.Utility.WCF
             //For each service call, an instance of the ChannelFactory class must be created and opened,
             // using the CreateChannel method to create the WCF channel and the Close method to close it.
 
-            DuplexChannelFactory<T> channel = new DuplexChannelFactory<T>(new InstanceContext(duplexCallbackInstance), "*");
+            DuplexChannelFactory<T> channelFactory = new DuplexChannelFactory<T>(new InstanceContext(duplexCallbackInstance), "*");
             try
             {
                 // Only the host is replaced; scheme, port, path and query are kept from the
                 // configured address. Endpoint identity is rebuilt without the configured one.
-                channel.Endpoint.Address = new EndpointAddress(GetUri(destinationDnsHostName, channel.Endpoint.Address.Uri).ToString());
+                channelFactory.Endpoint.Address = new EndpointAddress(GetUri(destinationDnsHostName, channelFactory.Endpoint.Address.Uri).ToString());
 
                 // use service
-                T Client = channel.CreateChannel();
+                T Client = channelFactory.CreateChannel();
                 return work(Client);
 
             }
             catch
             {
-                channel.Abort();
+                channelFactory.Abort();
 
                 // Rethrow
                 throw;
             }
             finally
             {
-                channel.Close();
+                channelFactory.Close();
             }
         }
 
@@ -101,25 +101,25 @@ namespace Dorbevio.API.Utilities.Utility.WCF
             //For each service call, an instance of the ChannelFactory class must be created and opened,
             // using the CreateChannel method to create the WCF channel and the Close method to close it.
 
-            DuplexChannelFactory<T> channel = new DuplexChannelFactory<T>(new InstanceContext(duplexCallbackInstance), "*");
+            DuplexChannelFactory<T> channelFactory = new DuplexChannelFactory<T>(new InstanceContext(duplexCallbackInstance), "*");
             try
             {
-                channel.Endpoint.Address = new EndpointAddress(GetUri(destinationDnsHostName, channel.Endpoint.Address.Uri).ToString());
+                channelFactory.Endpoint.Address = new EndpointAddress(GetUri(destinationDnsHostName, channelFactory.Endpoint.Address.Uri).ToString());
 
                 // use service
-                T Client = channel.CreateChannel();
+                T Client = channelFactory.CreateChannel();
                 work(Client);
             }
             catch
             {
-                channel.Abort();
+                channelFactory.Abort();
 
                 // Rethrow
                 throw;
             }
             finally
             {
-                channel.Close();
+                channelFactory.Close();
             }
         }
 
@@ -134,23 +134,23 @@ namespace Dorbevio.API.Utilities.Utility.WCF
             //For each service call, an instance of the ChannelFactory class must be created and opened,
             // using the CreateChannel method to create the WCF channel and the Close method to close it.
 
-            DuplexChannelFactory<T> channel = new DuplexChannelFactory<T>(new InstanceContext(duplexCallbackInstance), "*");
+            DuplexChannelFactory<T> channelFactory = new DuplexChannelFactory<T>(new InstanceContext(duplexCallbackInstance), "*");
             try
             {
                 // use service
-                T Client = channel.CreateChannel();
+                T Client = channelFactory.CreateChannel();
                 work(Client);
             }
             catch
             {
-                channel.Abort();
+                channelFactory.Abort();
 
                 // Rethrow
                 throw;
             }
             finally
             {
-                channel.Close();
+                channelFactory.Close();
             }
         }
 

@@ -21,19 +21,19 @@ namespace Dorbevio.API.Utilities.Utility.WCF
             //For each service call, an instance of the ChannelFactory class must be created and opened,
             // using the CreateChannel method to create the WCF channel and the Close method to close it.
 
-            ChannelFactory<T> channel = new ChannelFactory<T>("*");
+            ChannelFactory<T> channelFactory = new ChannelFactory<T>("*");
             // "*" requires exactly one configured client endpoint for contract T.
             try
             {
                 // use service
-                T Client = channel.CreateChannel();
+                T Client = channelFactory.CreateChannel();
                 return work(Client);
             }
             catch
             {
                 // Abort releases the factory after a failure. The exception is then rethrown
                 // unchanged.
-                channel.Abort();
+                channelFactory.Abort();
 
                 // Rethrow
                 throw;
@@ -41,7 +41,7 @@ namespace Dorbevio.API.Utilities.Utility.WCF
             finally
             {
                 // Close also runs after Abort and after a normal return.
-                channel.Close();
+                channelFactory.Close();
             }
         }
 
@@ -60,27 +60,27 @@ namespace Dorbevio.API.Utilities.Utility.WCF
             //For each service call, an instance of the ChannelFactory class must be created and opened,
             // using the CreateChannel method to create the WCF channel and the Close method to close it.
 
-            ChannelFactory<T> channel = new ChannelFactory<T>("*");
+            ChannelFactory<T> channelFactory = new ChannelFactory<T>("*");
             try
             {
                 // Only the host changes; the configured scheme, port and path stay.
-                channel.Endpoint.Address = new EndpointAddress(GetUri(destinationDnsHostName, channel.Endpoint.Address.Uri).ToString());
+                channelFactory.Endpoint.Address = new EndpointAddress(GetUri(destinationDnsHostName, channelFactory.Endpoint.Address.Uri).ToString());
 
                 // use service
-                T Client = channel.CreateChannel();
+                T Client = channelFactory.CreateChannel();
                 return work(Client);
 
             }
             catch
             {
-                channel.Abort();
+                channelFactory.Abort();
 
                 // Rethrow
                 throw;
             }
             finally
             {
-                channel.Close();
+                channelFactory.Close();
             }
         }
 
@@ -98,26 +98,26 @@ namespace Dorbevio.API.Utilities.Utility.WCF
             //For each service call, an instance of the ChannelFactory class must be created and opened,
             // using the CreateChannel method to create the WCF channel and the Close method to close it.
 
-            ChannelFactory<T> channel = new ChannelFactory<T>("*");
+            ChannelFactory<T> channelFactory = new ChannelFactory<T>("*");
             try
             {
-                channel.Endpoint.Address = new EndpointAddress(GetUri(destinationDnsHostName, channel.Endpoint.Address.Uri).ToString());
+                channelFactory.Endpoint.Address = new EndpointAddress(GetUri(destinationDnsHostName, channelFactory.Endpoint.Address.Uri).ToString());
 
                 // use service
-                T Client = channel.CreateChannel();
+                T Client = channelFactory.CreateChannel();
                 work(Client);
 
             }
             catch
             {
-                channel.Abort();
+                channelFactory.Abort();
 
                 // Rethrow
                 throw;
             }
             finally
             {
-                channel.Close();
+                channelFactory.Close();
             }
         }
 
@@ -132,24 +132,24 @@ namespace Dorbevio.API.Utilities.Utility.WCF
             //For each service call, an instance of the ChannelFactory class must be created and opened,
             // using the CreateChannel method to create the WCF channel and the Close method to close it.
 
-            ChannelFactory<T> channel = new ChannelFactory<T>("*");
+            ChannelFactory<T> channelFactory = new ChannelFactory<T>("*");
             try
             {
                 // use service
-                T Client = channel.CreateChannel();
+                T Client = channelFactory.CreateChannel();
 
                 work(Client);
             }
             catch
             {
-                channel.Abort();
+                channelFactory.Abort();
 
                 // Rethrow
                 throw;
             }
             finally
             {
-                channel.Close();
+                channelFactory.Close();
             }
         }
 
