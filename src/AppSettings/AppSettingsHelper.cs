@@ -58,7 +58,7 @@ namespace Dorbevio.API.Utilities.Utility.AppSettings
             {
                 result = (string)settings.GetValue(key, typeof(string));
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 result = string.Empty;
             }

@@ -16,8 +16,7 @@ namespace Dorbevio.API.Utilities.Utility.Converter
         /// <returns></returns>
         public static string ToIso8601(this TimeSpan value)
         {
-            var result = XmlConvert.ToString(value);
-            return result;
+            return XmlConvert.ToString(value);
         }
 
         /// <summary>
@@ -34,8 +33,7 @@ namespace Dorbevio.API.Utilities.Utility.Converter
                 value = "PT0S";
             }
 
-            TimeSpan result = XmlConvert.ToTimeSpan(value);
-            return result;
+            return XmlConvert.ToTimeSpan(value);
         }
 
         /// <summary>
@@ -54,10 +52,9 @@ namespace Dorbevio.API.Utilities.Utility.Converter
 
             try
             {
-                TimeSpan result = XmlConvert.ToTimeSpan(value);
-                return result;
+                return XmlConvert.ToTimeSpan(value);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return null;
             }

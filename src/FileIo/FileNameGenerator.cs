@@ -32,7 +32,7 @@ namespace Dorbevio.API.Utilities.Utility.FileIo
 
             // A dot is added only when the extension lacks one; "txt" and ".txt" both give ".txt".
             // A null or empty extension leaves no dot.
-            if (!string.IsNullOrEmpty(fileExtension) && fileExtension.ToCharArray()[0] != '.')
+            if (!string.IsNullOrEmpty(fileExtension) && fileExtension[0] != '.')
             {
                 filename += ".";
             }
@@ -52,7 +52,7 @@ namespace Dorbevio.API.Utilities.Utility.FileIo
             {
                 return DateTime.Now.Year.ToString(CultureInfo.InvariantCulture) + '-'
                        + DateTime.Now.Month.ToString(CultureInfo.InvariantCulture).PadLeft(2, '0') + '-'
-                       + string.Empty + DateTime.Now.Day.ToString(CultureInfo.InvariantCulture).PadLeft(2, '0') + '_'
+                       + DateTime.Now.Day.ToString(CultureInfo.InvariantCulture).PadLeft(2, '0') + '_'
                        + DateTime.Now.Hour.ToString(CultureInfo.InvariantCulture).PadLeft(2, '0')
                        + DateTime.Now.Minute.ToString(CultureInfo.InvariantCulture).PadLeft(2, '0')
                        + DateTime.Now.Second.ToString(CultureInfo.InvariantCulture).PadLeft(2, '0');

@@ -15,8 +15,7 @@ namespace Dorbevio.API.Utilities.Utility.Serializer
         /// <returns></returns>
         public static string Serialize(this object value)
         {
-            var result = GenericObjXmlSerializer.GenericSerializeToString(value);
-            return result;
+            return GenericObjXmlSerializer.GenericSerializeToString(value);
         }
 
         /// <summary>
@@ -30,8 +29,7 @@ namespace Dorbevio.API.Utilities.Utility.Serializer
             // Stripping rebuilds the tree from names and values only, so attributes and mixed text
             // content are lost.
             XElement root = StripNamespace(XElement.Parse(xmlstring));
-            var result = root.ToString();
-            return result;
+            return root.ToString();
         }
 
         /// <summary>

@@ -41,8 +41,7 @@ namespace Dorbevio.API.Utilities.Utility.WebService
                 
                 // A null Value gives an empty string instead of serialized XML. Serializing as
                 // Object lets one call handle any runtime type of Value.
-                string s = (this.Value != null) ? GenericObjXmlSerializer.GenericSerializeToString<Object>(this.Value) : string.Empty;
-                return s;
+                return (this.Value != null) ? GenericObjXmlSerializer.GenericSerializeToString<Object>(this.Value) : string.Empty;
             }
         }
         /// <summary>
