@@ -28,10 +28,10 @@ namespace Dorbevio.API.Utilities.Utility.FileIo
             var year = timestamp.Substring(0, 4);   // 2012
             var month = timestamp.Substring(4, 2); // 12
             var day = timestamp.Substring(6, 2);   // 31
-            var dateParser = string.Format("{0}-{1}-{2}", year, month, day);
+            var dateString = string.Format("{0}-{1}-{2}", year, month, day);
             // Parsing uses the current culture. On failure fileDate stays MinValue, which the
             // check below treats as false.
-            DateTime.TryParse(dateParser, out fileDate);
+            DateTime.TryParse(dateString, out fileDate);
 
             if (fileDate != DateTime.MinValue)
             {

@@ -105,7 +105,7 @@ namespace Dorbevio.API.Utilities.Utility.WebService
             string name = parameterInfo.Name;
             // For out and ref parameters this is the by-reference type, so ToString later shows
             // names such as "System.Int32&".
-            Type paramterType = parameterInfo.ParameterType;
+            Type parameterType = parameterInfo.ParameterType;
 
             // Position is stored as passed and is not read from parameterInfo.Position, so callers
             // decide the numbering.
@@ -114,7 +114,7 @@ namespace Dorbevio.API.Utilities.Utility.WebService
                 ParameterName = name,
                 WebServiceParameterDirectionType = direction,
                 Position = position,
-                ParameterType = paramterType,
+                ParameterType = parameterType,
             };
         }
 
@@ -149,14 +149,14 @@ namespace Dorbevio.API.Utilities.Utility.WebService
             // a method's return parameter can be marked RetVal this way.
             string name = parameterInfo.Name;
 
-            Type paramterType = parameterInfo.ParameterType;
+            Type parameterType = parameterInfo.ParameterType;
 
             return new WebServiceParameter
             {
                 ParameterName = name,
                 WebServiceParameterDirectionType = webServiceParameterDirectionType,
                 Position = position,
-                ParameterType = paramterType,
+                ParameterType = parameterType,
             };
         }
 
